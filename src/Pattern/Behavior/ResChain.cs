@@ -1,0 +1,6 @@
+namespace Obnoza.FC.Pattern.Behavior
+{
+    class ResChain
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Obnoza.FC.Pattern.Behavior
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour.
+    /// </summary>
+    internal class Visitor
+    {
+
+    }
+}

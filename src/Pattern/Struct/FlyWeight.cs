@@ -1,0 +1,5 @@
+namespace Obnoza.FC.Pattern.Struct
+{
+    class FlyWeight
+    { }
+}

@@ -1,0 +1,10 @@
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace Obnoza.FC.Print
+{
+    public sealed class PrintHelper
+    {
+        
+    }
+}
