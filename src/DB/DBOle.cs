@@ -3,7 +3,6 @@ namespace Obnoza.FC.DB
 	#region 引用名称空间
 	using System;
 	using System.IO;
-	using Obnoza.FC.Collections;
 	using Obnoza.FC.Text;
 	using Obnoza.FC.Entities;
 	using System.Data;
@@ -161,7 +160,7 @@ namespace Obnoza.FC.DB
 				this.Conn = new OleDbConnection();
 			}
             this.command = this.Conn.CreateCommand() as OleDbCommand;
-			this.command.Transaction = base.DBTrans.Trans as OleDbTransaction;
+			this.command.Transaction = DBTrans.Trans as OleDbTransaction;
 
 			this.Logger = new Logger(errLogoFileName);
 			string debugFileName = "./Debug.log";

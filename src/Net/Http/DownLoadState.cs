@@ -1,0 +1,9 @@
+namespace Obnoza.FC.Net.Http
+{
+    /// <summary>
+    /// 下载状态
+    /// </summary>
+    public enum DownLoadState
+    {
+    }
+}
