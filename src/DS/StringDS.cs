@@ -190,14 +190,57 @@ namespace Obnoza.FC.DS
             return returns;
         }
 
+        /// <summary>
+        /// 删除从 idx 位置开始、长度为 len 的字串，返回新串。
+        /// </summary>
+        /// <param name="idx"></param>
+        /// <param name="len"></param>
         public StringDS Delete(int idx, int len)
         {
-            return null;
+            if (idx < 0 || idx > this.GetLength() - 1)
+            {
+                throw new System.IndexOutOfRangeException("索引超出范围。");
+            }
+
+            if (len < 0 || len > this.GetLength() - idx)
+            {
+                throw new System.IndexOutOfRangeException("字串长度超出范围。");
+            }
+
+            StringDS returns = new StringDS(this.GetLength() - len);
+
+            for (int i = 0; i < idx; i++)
+            {
+                returns[i] = this[i];
+            }
+
+            for (int i = idx + len; i < this.GetLength(); i++)
+            {
+                returns[i - len] = this[i];
+            }
+
+            return returns;
         }
 
+        /// <summary>
+        /// 返回串 s 在 this 中第一次出现的位置，不存在时返回 -1。
+        /// </summary>
+        /// <param name="s"></param>
         public int IndexOf(StringDS s)
         {
-            return 0;
+            for (int i = 0; i <= this.GetLength() - s.GetLength(); i++)
+            {
+                int j = 0;
+                while (j < s.GetLength() && this[i + j] == s[j])
+                {
+                    j++;
+                }
+                if (j == s.GetLength())
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
     }
 }
