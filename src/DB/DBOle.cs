@@ -32,6 +32,7 @@ namespace Obnoza.FC.DB
 		protected IDB db = null;
 
 		protected DBObject managerObj = null;
+		private SQL sql;
 
 		/// <summary>
 		/// 数据库连接
@@ -69,11 +70,11 @@ namespace Obnoza.FC.DB
 		{
 			get 
 			{
-				return this.db.Sql;
+				return this.sql;
 			}
 			set
 			{
-				this.db.Sql = value;
+				this.sql = value;
 			}
 		}
 		/// <summary>
@@ -161,6 +162,7 @@ namespace Obnoza.FC.DB
 			}
             this.command = this.Conn.CreateCommand() as OleDbCommand;
 			this.command.Transaction = DBTrans.Trans as OleDbTransaction;
+			this.managerObj = this;
 
 			this.Logger = new Logger(errLogoFileName);
 			string debugFileName = "./Debug.log";

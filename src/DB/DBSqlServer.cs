@@ -43,11 +43,11 @@ namespace Obnoza.FC.DB
 		{
 			set
 			{
-				db.Sql=value;
+				sql=value;
 			}
 			get
 			{
-				return db.Sql;
+				return sql;
 			}
 		}
 		protected  IDbTransaction Trans
@@ -79,6 +79,7 @@ namespace Obnoza.FC.DB
 		/// </summary>
 		protected IDB db=null;
 		protected DBObject managerObj=null;//管理者
+		private SQL sql;
 		public DBSqlServer()
 		{
 			newDatabase("./Err.log");
@@ -111,6 +112,7 @@ namespace Obnoza.FC.DB
 			}
 			command=this.Conn.CreateCommand() as SqlCommand;
 			command.Transaction=DBTrans.Trans as SqlTransaction;
+			managerObj=this;
 			this.Logger = new Logger(errLogoFileName);
 			string debugLog = "./Debug.log";
 			if (File.Exists(debugLog))
@@ -620,6 +622,7 @@ namespace Obnoza.FC.DB
                 {
                     if (!tmpReader1.Read())
                     {
+                        tmpReader1.Close();
                         return "-1";
                     }
                     string strOne = tmpReader1[0].ToString();
@@ -661,6 +664,7 @@ namespace Obnoza.FC.DB
 				{
 					if (!tmpReader1.HasRows)
 					{
+						tmpReader1.Close();
 						return defaultstring;
 					}
 					tmpReader1.Read();
@@ -704,7 +708,7 @@ namespace Obnoza.FC.DB
 			command.CommandType=CommandType.Text;
 			command.Parameters.Clear();
 			string param="";
-			int n=strSql.IndexOf(":",0) ;
+			int n=strSql.IndexOf("@",0) ;
 			if(n <= 0)
 			{
 				Err="未指定参数！"+strSql;
@@ -790,7 +794,7 @@ namespace Obnoza.FC.DB
 			command.CommandType=CommandType.Text;
 			command.Parameters.Clear();
 			string param="";
-			int n=strSql.IndexOf(":",0) ;
+			int n=strSql.IndexOf("@",0) ;
 			if(n <= 0)
 			{
 				Err="未指定参数！"+strSql;
@@ -827,8 +831,66 @@ namespace Obnoza.FC.DB
 			}
 		}
 
+		/// <summary>
+		/// 执行存储过程
+		/// </summary>
+		/// <param name="strSql">过程名[,参数名,参数类型(SqlDbType枚举),参数方向(ParameterDirection枚举),参数值,……]</param>
+		/// <param name="strReturn">输出参数的值，以逗号分隔</param>
+		/// <returns>成功：0 失败：-1</returns>
 		public int ExecProc(string strSql, ref string strReturn)
 		{
+			command.CommandType=CommandType.StoredProcedure;
+            command.Connection = Conn as SqlConnection;
+			command.Transaction=DBTrans.Trans as SqlTransaction;
+			command.Parameters.Clear();
+			string[] strPara=strSql.Split(',');
+			try
+			{
+				command.CommandText=strPara[0];
+				for(int i=1;i<strPara.GetUpperBound(0);i+=4)
+				{
+					SqlParameter param=new SqlParameter();
+					param.ParameterName=strPara[i].Trim();
+					param.SqlDbType=(SqlDbType)int.Parse(strPara[i+1]);
+					param.Direction=(ParameterDirection)int.Parse(strPara[i+2]);
+					if(param.Direction==ParameterDirection.Input)
+					{
+						param.Value=strPara[i+3].Trim();
+						param.Size=50;
+					}
+					else if(param.SqlDbType==SqlDbType.VarChar)
+					{
+						param.Size=50;
+					}
+					command.Parameters.Add(param);
+				}
+				command.ExecuteNonQuery();
+			}
+			catch(SqlException ex)
+			{
+				Err="执行产生错误!"+ex.Message;
+				ErrCode=strSql;
+				DBErrCode=ex.ErrorCode;
+				WriteErr();
+				return -1;
+			}
+			catch(Exception ex)
+			{
+				Err="执行存储过程出错！"+strSql+ex.Message;
+				WriteErr();
+				return -1;
+			}
+			foreach(SqlParameter param in command.Parameters)
+			{
+				if(param.Direction==ParameterDirection.Output)
+				{
+					strReturn=strReturn+","+param.Value;
+				}
+			}
+			if(strReturn!=null && strReturn.StartsWith(","))
+			{
+				strReturn=strReturn.Substring(1);
+			}
 			return 0;
 		}
 

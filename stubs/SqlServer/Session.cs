@@ -136,7 +136,7 @@ public sealed partial class Session
     private void ResetConnection(TdsWriter w)
     {
         RollbackOpenTransaction();
-        if (!string.Equals(database, loginDatabase, StringComparison.OrdinalIgnoreCase) && server.DatabaseFile(loginDatabase) != null)
+        if (server.DatabaseFile(loginDatabase) != null)
         {
             UseDatabase(loginDatabase, w, database);
         }
