@@ -268,7 +268,7 @@ public sealed partial class Session
                 {
                     throw new SqlError(102, "Incorrect syntax near 'IF'.", 15);
                 }
-                object test = Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT CASE WHEN" } }
+                object test = Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT CASE WHEN " } }
                     .Concat(s.Tokens.Skip(1)).Append(new Token { Kind = Kind.Word, Text = "THEN 1 ELSE 0 END", Lead = " " }).ToList(), variables);
                 if (Convert.ToInt64(test) == 1)
                 {
@@ -311,7 +311,7 @@ public sealed partial class Session
             case "SET":
                 if (s[1].Kind == Kind.Variable && s[2].IsPunct("="))
                 {
-                    variables.Set(s[1].Value, Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT" } }.Concat(s.Tokens.Skip(3)).ToList(), variables));
+                    variables.Set(s[1].Value, Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT " } }.Concat(s.Tokens.Skip(3)).ToList(), variables));
                 }
                 return;
             case "SELECT" when s[1].Kind == Kind.Variable && s[2].IsPunct("="):
@@ -664,7 +664,7 @@ public sealed partial class Session
         {
             bool named = arg.Count > 2 && arg[0].Kind == Kind.Variable && arg[1].IsPunct("=");
             var expression = arg.Skip(named ? 2 : 0).Where(t => !t.Is("OUTPUT") && !t.Is("OUT")).ToList();
-            object value = Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT" } }.Concat(expression).ToList(), variables);
+            object value = Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT " } }.Concat(expression).ToList(), variables);
             args.Add(new Parameter { Name = named ? arg[0].Text : "", Value = value });
         }
         switch (name.ToLowerInvariant())
@@ -750,7 +750,7 @@ public sealed partial class Session
                 ?? (position < args.Count && args[position].Name.Length == 0 ? args[position] : null);
             position++;
             int eq = tokens.FindIndex(t => t.IsPunct("="));
-            object value = given != null ? given.Value : eq > 0 ? Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT" } }.Concat(tokens.Skip(eq + 1).Where(t => !t.Is("OUTPUT") && !t.Is("OUT"))).ToList(), new Variables()) : null;
+            object value = given != null ? given.Value : eq > 0 ? Scalar(new[] { new Token { Kind = Kind.Word, Text = "SELECT " } }.Concat(tokens.Skip(eq + 1).Where(t => !t.Is("OUTPUT") && !t.Is("OUT"))).ToList(), new Variables()) : null;
             variables.Set(parameterName, value);
         }
         RunBatch(body, variables, w, TdsWriter.DoneInProcToken);
