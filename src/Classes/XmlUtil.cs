@@ -252,7 +252,7 @@ namespace Obnoza.FC.Classes
             xmlDoc.Load(FileName);
 
             XmlNode xmlNode = xmlDoc.SelectSingleNode(parentNodeXPath);
-            xmlNode.InnerXml = innerXml;
+            xmlNode.InnerXml += innerXml;
             xmlDoc.Save(FileName);
         }
 

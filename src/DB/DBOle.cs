@@ -793,6 +793,7 @@ namespace Obnoza.FC.DB
 				{
 					if(!(this.tmpReader1.Read()))	//没有行返错
 					{
+						tmpReader1.Close();
 						return "-1";
 					}
 					string strDataSet = this.tmpReader1[0].ToString();
@@ -842,6 +843,7 @@ namespace Obnoza.FC.DB
 				{
 					if(!(this.tmpReader1.HasRows))	//没有行返错
 					{
+						tmpReader1.Close();
 						return defaultstring;
 					}
 					this.tmpReader1.Read();

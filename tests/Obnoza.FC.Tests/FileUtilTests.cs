@@ -24,6 +24,7 @@ namespace Obnoza.FC.Tests
             {
                 string text = string.Concat(Enumerable.Repeat("Obnoza 压缩测试 ", 500));
                 string source = dir.File("a.txt", text);
+                dir.File("a.gz", new string('x', 40000));
                 new FileUtil().CompressFileZip(source, dir["a.gz"]);
                 Assert.True(new FileInfo(dir["a.gz"]).Length < new FileInfo(source).Length);
 

@@ -34,7 +34,7 @@ namespace Obnoza.FC.Tests
                 Assert.Equal(types[i] + " door", builders[i].Vehicle["door"]);
             }
             string shown = ConsoleOut.Of(() => builders[1].Vehicle.Show());
-            Assert.Contains("vehicle type:Car" + NL + "frame:Car frame" + NL + "engine:Car engine" + NL + "wheet:Car wheet" + NL + "doorCar door", shown);
+            Assert.Contains("vehicle type:Car" + NL + "frame:Car frame" + NL + "engine:Car engine" + NL + "wheet:Car wheet" + NL + "door:Car door", shown);
         }
 
         [Fact]

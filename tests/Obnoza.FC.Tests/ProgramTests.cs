@@ -192,6 +192,26 @@ namespace Obnoza.FC.Tests
         }
 
         [Fact]
+        public void ASingleFileIsPackedAndUnpackedByteForByte()
+        {
+            byte[] bytes = { 0, 1, 2, 254, 255, 13, 10 };
+            File.WriteAllBytes(dir["one.bin"], bytes);
+            util.CompressFileRar(Rar, null, RarMode.Normal, dir["one.bin"], null, dir["out"], "one.rar", false);
+            util.DecompressFileRar(Rar, dir["out/one.rar"], dir["back"], "one.rar");
+            Assert.Equal(bytes, File.ReadAllBytes(dir["back/one.bin"]));
+        }
+
+        [Fact]
+        public void DecompressForLongPathUnpacksACopyAndRemovesIt()
+        {
+            util.CompressFileRar(Rar, null, RarMode.Store, dir["src"], null, dir["out"], "long.rar", false);
+            // Mono drops the backslash the method joins with from process arguments; a trailing '/' keeps the path whole.
+            Assert.Equal(dir["back"] + "/", util.DecompressFileRarForLongPath(Rar, dir["out"] + "\\long.rar", dir["back"] + "/", "long.rar"));
+            Assert.Equal("beta", File.ReadAllText(dir["back/src/sub/b.txt"]));
+            Assert.False(File.Exists(dir["back/long.rar"]));
+        }
+
+        [Fact]
         public void MissingRarProgramIsReported()
         {
             Registry.ClassesRoot.DeleteSubKeyTree("Applications\\WinRAR.exe");

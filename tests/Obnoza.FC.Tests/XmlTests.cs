@@ -41,14 +41,14 @@ namespace Obnoza.FC.Tests
                 xml.Set("/config/app[@name='one']", "ver", "9");
                 xml.Set("/config/app[@name='one']", "missing", "9");
                 xml.AddSubNode("/config/db", "port", "value", "1433");
-                xml.AddSubNode("/config/app[@name='two']", "<x>1</x>");
+                xml.AddSubNode("/config/db", "<user>u</user>");
 
                 XmlUtil reread = new XmlUtil(xml.FileName);
                 Assert.Equal("s2", reread.Get("/config/db/server"));
                 Assert.Equal("9", reread.Get("/config/app[@name='one']", "ver"));
                 Assert.Equal(string.Empty, reread.Get("/config/app[@name='one']", "missing"));
                 Assert.Equal("1433", reread.Get("/config/db/port", "value"));
-                Assert.Equal("<x>1</x>", reread.Get("/config/app[@name='two']"));
+                Assert.Equal("<server>s2</server><port value=\"1433\" /><user>u</user>", reread.Get("/config/db"));
             }
         }
 

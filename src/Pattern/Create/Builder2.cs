@@ -134,7 +134,7 @@ namespace Obnoza.FC.Pattern.Create
             Console.WriteLine("frame:" + parts["frame"]);
             Console.WriteLine("engine:" + parts["engine"]);
             Console.WriteLine("wheet:" + parts["wheet"]);
-            Console.WriteLine("door" + parts["door"]);
+            Console.WriteLine("door:" + parts["door"]);
         }
     }
 }
