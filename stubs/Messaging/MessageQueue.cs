@@ -36,7 +36,7 @@ namespace System.Messaging
 
     public class Message : IDisposable
     {
-        public object Body { get; set; }
+        public object Body { get; internal set; }
 
         public void Dispose()
         {
@@ -61,7 +61,7 @@ namespace System.Messaging
             DefaultPropertiesToSend = new DefaultPropertiesToSend();
         }
 
-        public DefaultPropertiesToSend DefaultPropertiesToSend { get; set; }
+        public DefaultPropertiesToSend DefaultPropertiesToSend { get; private set; }
 
         public void Send(object obj, MessageQueueTransactionType transactionType)
         {
