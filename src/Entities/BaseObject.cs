@@ -85,7 +85,7 @@ namespace Obnoza.FC.Entities
 		public void Dispose()
 		{
 			Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 	}
 }

@@ -72,8 +72,7 @@ namespace Obnoza.FC.LQ
         /// <param name="parentElemName">父元素名</param>
         public Dictionary<string, string> GetChildElements(string parentElemName)
         {
-            XElement eParent = doc.Element(parentElemName);
-            var element = from em in eParent.Elements()
+            var element = from em in doc.Elements(parentElemName).Elements()
                           select new { em.Name.LocalName, em.Value };
             Dictionary<string, string> dicElements = new Dictionary<string, string>();
             foreach (var item in element)
@@ -88,8 +87,8 @@ namespace Obnoza.FC.LQ
         /// </summary>
         public Dictionary<string, string> GetChildElements(string parentElemName, string parentAttrName, string parentAttrValue)
         {
-            var el = from em in doc.Elements(parentElemName)
-                     where em.Attribute(parentAttrName).Value.Equals(parentAttrValue)
+            var el = from em in doc.Descendants(parentElemName)
+                     where (string)em.Attribute(parentAttrName) == parentAttrValue
                      select em;
             XElement eParent = el.First();
             var element = from em in eParent.Elements()
@@ -125,7 +124,8 @@ namespace Obnoza.FC.LQ
         /// </summary>
         public List<string> GetAttributeValues(string elemName, string attrName)
         {
-            var query = from el in doc.Elements(elemName)
+            var query = from el in doc.Descendants(elemName)
+                        where el.Attribute(attrName) != null
                         select el.Attribute(attrName).Value;
             return query.ToList();
         }

@@ -36,9 +36,7 @@ namespace Obnoza.FC.MSMQ {
         /// <exception cref="TimeoutException"></exception>
         public virtual object Receive() {
             try {
-                using (Message msg = queue.Receive(timeout, transactionType)) {
-                    return msg;
-                }
+                return queue.Receive(timeout, transactionType);
             } catch (MessageQueueException ex) {
                 // An empty queue after the timeout surfaces as TimeoutException, so callers need
                 // not inspect MSMQ error codes; other queue errors are rethrown with their stack.

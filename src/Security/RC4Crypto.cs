@@ -9,7 +9,7 @@ namespace Obnoza.FC.Security
         //公共的方法
         public override byte[] Encrypt(byte[] data, string pass)
         {
-            if (data == null || pass == null)
+            if (data == null || string.IsNullOrEmpty(pass))
                 return null;
 
             byte[] output = new byte[data.Length];

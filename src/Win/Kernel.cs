@@ -110,6 +110,9 @@ namespace Obnoza.FC.Win
         [DllImport("kernel32.dll", ExactSpelling = true)]
         internal static extern IntPtr GetCurrentProcess();
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        internal static extern bool CloseHandle(IntPtr handle);
+
         [DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true)]
         internal static extern bool OpenProcessToken(IntPtr h, int acc, ref IntPtr phtok);
 
@@ -160,26 +163,26 @@ namespace Obnoza.FC.Win
         {
             public uint dwOemId;
             public uint dwPageSize;
-            public uint lpMinimumApplicationAddress;
-            public uint lpMaximumApplicationAddress;
-            public uint dwActiveProcessorMask;
+            public UIntPtr lpMinimumApplicationAddress;
+            public UIntPtr lpMaximumApplicationAddress;
+            public UIntPtr dwActiveProcessorMask;
             public uint dwNumberOfProcessors;
             public uint dwProcessorType;
             public uint dwAllocationGranularity;
-            public uint dwProcessorLevel;
-            public uint dwProcessorRevision;
+            public ushort dwProcessorLevel;
+            public ushort dwProcessorRevision;
         }
 
         public struct MEMORY_INFO
         {
             public uint dwLength;
             public uint dwMemoryLoad;
-            public uint dwTotalPhys;
-            public uint dwAvailPhys;
-            public uint dwTotalPageFile;
-            public uint dwAvailPageFile;
-            public uint dwTotalVirtual;
-            public uint dwAvailVirtual;
+            public UIntPtr dwTotalPhys;
+            public UIntPtr dwAvailPhys;
+            public UIntPtr dwTotalPageFile;
+            public UIntPtr dwAvailPageFile;
+            public UIntPtr dwTotalVirtual;
+            public UIntPtr dwAvailVirtual;
         }
 
         /// <summary>
@@ -228,6 +231,7 @@ namespace Obnoza.FC.Win
             // returned.
             ok = AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
             ok = ExitWindowsEx(flg, 0);
+            CloseHandle(htok);
             return ok;
         }
 

@@ -16,15 +16,15 @@ namespace Obnoza.FC.Win
 		public IntPtr hIcon;											// out: icon
 		public int iIcon;												// out: icon index
 		public uint dwAttributes;										// out: SFGAO_ flags
-        [MarshalAs(UnmanagedType.LPStr)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
 		public string szDisplayName;									// out: display name (or path)
-        [MarshalAs(UnmanagedType.LPStr)]
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
 		public string szTypeName;										// out: type name
 	};
 	public sealed class Shell
 	{
         [System.Runtime.InteropServices.DllImport("shell32.dll")]
-        public static extern long ShellAbout(int hWnd, String szApp, String szOtherStuff, int hIcon);
+        public static extern int ShellAbout(int hWnd, String szApp, String szOtherStuff, int hIcon);
         /// <summary>
         /// ShellExecute reports success with a value greater than 32; smaller values are error
         /// codes.

@@ -25,6 +25,7 @@ namespace Obnoza.FC.Tests
             Assert.Equal(data, RC4Crypto.RC4.Decrypt(secret, "Key"));
             Assert.Null(RC4Crypto.RC4.Encrypt(null, "Key"));
             Assert.Null(RC4Crypto.RC4.Encrypt(data, null));
+            Assert.Null(RC4Crypto.RC4.Encrypt(data, ""));
         }
 
         [Fact]

@@ -121,6 +121,11 @@ namespace Obnoza.FC.Tests
                 Assert.Equal(new List<string> { "db1" }, lq.GetAttributeValues("server", "name"));
                 Assert.Equal("10.0.0.1", lq.GetChildElements("server", "name", "db1")["ip"]);
                 Assert.Throws<InvalidOperationException>(() => lq.GetChildElements("server", "name", "db2"));
+
+                XmlLq list = XmlLq.Create(dir["c.xml"], "<servers><server name=\"db1\"><ip>1</ip></server><server><ip>2</ip></server><server name=\"db2\"><ip>3</ip></server></servers>");
+                Assert.Equal(new List<string> { "db1", "db2" }, list.GetAttributeValues("server", "name"));
+                Assert.Equal("3", list.GetChildElements("server", "name", "db2")["ip"]);
+                Assert.Empty(list.GetChildElements("none"));
             }
         }
     }

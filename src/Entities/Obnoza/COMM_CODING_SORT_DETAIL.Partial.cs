@@ -46,6 +46,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_CODING_SORT_DETAIL == value) return;
                 ReportPropertyChanging("CODING_SORT_DETAIL");
                 // The false argument makes the key non-nullable: assigning null throws
                 // ConstraintException, so the factory and any caller must pass a non-null value.

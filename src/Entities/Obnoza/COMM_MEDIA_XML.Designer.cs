@@ -44,6 +44,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_MEDIA_ID == value) return;
                 OnMEDIA_IDChanging(value);
                 ReportPropertyChanging("MEDIA_ID");
                 _MEDIA_ID = StructuralObject.SetValidValue(value, false);

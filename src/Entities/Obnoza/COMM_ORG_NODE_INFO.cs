@@ -47,6 +47,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_ORG_ID == value) return;
                 // Changing has to be reported before the field is overwritten so the change
                 // tracker can capture the old key value. The name string must match the property
                 // name exactly, or Entity Framework cannot map the notification to the column.

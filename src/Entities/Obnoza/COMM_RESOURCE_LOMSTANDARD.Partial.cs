@@ -48,6 +48,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_LOMID == value) return;
                 // The Changing and Changed notifications surround the assignment so the change
                 // tracker records the old value first; if either call is removed, the edit is not
                 // saved.

@@ -44,6 +44,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_CLASS_ID == value) return;
                 OnCLASS_IDChanging(value);
                 ReportPropertyChanging("CLASS_ID");
                 _CLASS_ID = StructuralObject.SetValidValue(value, false);

@@ -43,6 +43,7 @@ namespace Obnoza.FC.Entities.Obnoza
             }
             set
             {
+                if (_USER_ID == value) return;
                 this.ReportPropertyChanging("USER_ID");
                 _USER_ID = StructuralObject.SetValidValue(value, false);
                 this.ReportPropertyChanged("USER_ID");
