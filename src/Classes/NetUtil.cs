@@ -69,7 +69,7 @@ namespace Obnoza.FC.Classes
             strLt.Add("localhost");
             foreach (DataRow dr in table.Rows)
             {
-                strLt.Add(dr[0].ToString());
+                strLt.Add(string.IsNullOrEmpty(dr[1].ToString()) ? dr[0].ToString() : dr[0] + "\\" + dr[1]);
             }
             return strLt;
         }
@@ -84,22 +84,16 @@ namespace Obnoza.FC.Classes
         {
             HttpWebRequest webrequest = WebRequest.Create(url) as HttpWebRequest;
             HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse();
-            StreamReader reader = null;
+            Stream reader = null;
             FileInfo sFI = null;
-            StreamWriter writer = null;
+            Stream writer = null;
             try
             {
-                reader = new StreamReader(webresponse.GetResponseStream(), System.Text.Encoding.Default);
+                reader = webresponse.GetResponseStream();
                 sFI = new FileInfo(savePath);
-                writer = new StreamWriter(sFI.Open(FileMode.Create, FileAccess.Write));
+                writer = sFI.Open(FileMode.Create, FileAccess.Write);
 
-                string line = string.Empty;
-                while (!reader.EndOfStream)
-                {
-                    line = reader.ReadLine();
-                    writer.WriteLine(line);
-                    writer.Flush();
-                }
+                reader.CopyTo(writer);
             }
             catch
             {
@@ -108,7 +102,8 @@ namespace Obnoza.FC.Classes
             finally
             {
                 reader.Close();
-                writer.Close();
+                if (writer != null)
+                    writer.Close();
                 webresponse.Close();
             }
             return 1;
@@ -126,7 +121,7 @@ namespace Obnoza.FC.Classes
             {
                 return true;
             }
-            if (Regex.IsMatch(ip, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}"))
+            if (Regex.IsMatch(ip, @"^[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}$"))
             {
                 string[] ips = ip.Split('.');
                 if (ips.Length == 4 || ips.Length == 6)
@@ -253,6 +248,11 @@ namespace Obnoza.FC.Classes
             {
                 throw new Exception("读取注册表 " + regKeyPath + " 的值失败，" + e.Message);
             }
+            finally
+            {
+                if (regkeySys != null)
+                    regkeySys.Close();
+            }
             return keyValue;
         }
 
@@ -291,9 +291,9 @@ namespace Obnoza.FC.Classes
             cmd.Connection = conn;
             cmd.CommandType = CommandType.Text;
             cmd.CommandText = sql;
-            SqlDataReader sdr = cmd.ExecuteReader();
             try
             {
+                SqlDataReader sdr = cmd.ExecuteReader();
                 if (sdr != null)
                 {
                     sdr.Read();
@@ -463,8 +463,8 @@ namespace Obnoza.FC.Classes
         }
         public static string GetLocalIP()
         {
-            IPHostEntry IpEntry = Dns.GetHostEntry("127.0.0.1");
-            string IP = IpEntry.AddressList[0].ToString();
+            string hostName = Dns.GetHostName();
+            string IP = Net.GetIpFromHost(ref hostName).ToString();
             return IP;
         }
 
@@ -518,37 +518,47 @@ namespace Obnoza.FC.Classes
             string bakFileName = dbBakFileName.Substring(dbBakFileName.LastIndexOf("\\") + 1);
 
             SysUtil.SetLocalFolderShareState(shareFolder, shareFolderName, true);
-            string sql0 = "exec sp_configure 'show advanced options',1 " + Environment.NewLine + "reconfigure" + Environment.NewLine + Environment.NewLine +
-            "exec sp_configure 'xp_cmdshell',1 " + Environment.NewLine + "reconfigure " + Environment.NewLine;
-            ExecNoQuery(connstr, sql0, "master");
+            // The mapping, xp_cmdshell and the share are undone even when a step fails.
+            try
+            {
+                string sql0 = "exec sp_configure 'show advanced options',1 " + Environment.NewLine + "reconfigure" + Environment.NewLine + Environment.NewLine +
+                "exec sp_configure 'xp_cmdshell',1 " + Environment.NewLine + "reconfigure " + Environment.NewLine;
+                ExecNoQuery(connstr, sql0, "master");
+                try
+                {
+                    //通过SQLSERVER根据ip允许在网络上写备份文件
+                    string setShareFolderRelation = " master..xp_cmdshell 'net use \\\\" + localIp + "\\" + shareFolderName + " \"" + QuoteValue((localPwd ?? string.Empty).Replace("\"", string.Empty)) + "\" /user:\"" + QuoteValue((localUserName ?? string.Empty).Replace("\"", string.Empty)) + "\"'";
+                    ExecNoQuery(connstr, setShareFolderRelation, "master");
 
-            //通过SQLSERVER根据ip允许在网络上写备份文件
-            string setShareFolderRelation = " master..xp_cmdshell 'net use \\\\" + localIp + "\\" + shareFolderName + " " + QuoteValue(localPwd) + " /user:" + QuoteValue(localUserName) + "'";
-            ExecNoQuery(connstr, setShareFolderRelation, "master");
+                    dbBakFileName = "\\\\" + localIp + "\\" + shareFolderName + "\\" + bakFileName;
 
-            dbBakFileName = "\\\\" + localIp + "\\" + shareFolderName + "\\" + bakFileName;
+                    string sql1_2 = @" restore database " + QuoteName(dbName) + " from disk=N'"
+                        + QuoteValue(dbBakFileName)
+                        + "' WITH  FILE = 1,  move N'OBNOZA' to N'" + QuoteValue(DBLogicalName) + "', move N'OBNOZA_log' to N'" + QuoteValue(DBLogicalNamelog)
+                        + "',NOUNLOAD,  REPLACE,  STATS = 10 ";
 
-            string sql1_2 = @" restore database " + QuoteName(dbName) + " from disk=N'"
-                + QuoteValue(dbBakFileName)
-                + "' WITH  FILE = 1,  move N'OBNOZA' to N'" + QuoteValue(DBLogicalName) + "', move N'OBNOZA_log' to N'" + QuoteValue(DBLogicalNamelog)
-                + "',NOUNLOAD,  REPLACE,  STATS = 10 ";
+                    ExecNoQuery(connstr, sql1, "master");
+                    ExecNoQuery(connstr, sql1_2, "master");
+                }
+                finally
+                {
+                    //恢复完之后取消shared connection
+                    string delShareFolderRelation = " master..xp_cmdshell 'net use \\\\" + localIp + "\\" + shareFolderName + " /del'";
+                    ExecNoQuery(connstr, delShareFolderRelation, "master");
 
-            ExecNoQuery(connstr, sql1, "master");
-            ExecNoQuery(connstr, sql1_2, "master");
-
-            //恢复完之后取消shared connection
-            string delShareFolderRelation = " master..xp_cmdshell 'net use \\\\" + localIp + "\\" + shareFolderName + " /del'";
-            ExecNoQuery(connstr, delShareFolderRelation, "master");
-
-            string sql2 = @" 
+                    string sql2 = @" 
                     exec sp_configure 'xp_cmdshell',0
                     reconfigure 
                     exec sp_configure 'show advanced options',0
                     reconfigure 
                     ";
-            ExecNoQuery(connstr, sql2, "master");
-
-            SysUtil.SetLocalFolderShareState(shareFolder, shareFolderName, false);
+                    ExecNoQuery(connstr, sql2, "master");
+                }
+            }
+            finally
+            {
+                SysUtil.SetLocalFolderShareState(shareFolder, shareFolderName, false);
+            }
         }
 
         /// <summary>
@@ -597,7 +607,7 @@ namespace Obnoza.FC.Classes
             try
             {
                 db.Name = dbName;
-                dFile.Name = dbBakFileName;
+                dFile.Name = dbName;
                 dFile.PhysicalName = strPath + dbName + ".mdf";
                 dFile.PrimaryFile = true;
                 dFile.Size = 3;   //MB
@@ -613,6 +623,7 @@ namespace Obnoza.FC.Classes
             }
             catch (Exception e)
             {
+                sqlserver.DisConnect();
                 throw new Exception("数据库属性设置失败，" + e.Message, e);
             }
             try

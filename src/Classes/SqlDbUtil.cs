@@ -533,6 +533,7 @@ namespace Obnoza.FC.Classes
             {
 
             }
+            this.trans = null;
         }
 
         /// <summary>
@@ -540,14 +541,18 @@ namespace Obnoza.FC.Classes
         /// </summary>
         public void Commit()
         {
+            //清空错误信息记录
+            ClearErrInfo();
             try
             {
                 this.trans.Commit();
             }
-            catch
+            catch (Exception e)
             {
-
+                errMsg = "提交sql事务失败，" + e.Message;
+                WriteErr();
             }
+            this.trans = null;
         }
 
         /// <summary>

@@ -16,7 +16,8 @@ namespace Obnoza.FC.Classes
             if (mysubkey == null)
                 return null;
             else
-                return mysubkey.GetValue(keyname);
+                using (mysubkey)
+                    return mysubkey.GetValue(keyname);
         }
         public static void SetRegistryKey(RegistryKey root, string subkey, string keyname, object keyvalue)
         {
@@ -26,6 +27,7 @@ namespace Obnoza.FC.Classes
             if (mysubkey == null)
                 mysubkey = root.CreateSubKey(subkey);
             mysubkey.SetValue(keyname, keyvalue);
+            mysubkey.Close();
         }
 
 
@@ -50,6 +52,8 @@ namespace Obnoza.FC.Classes
             p.StartInfo.CreateNoWindow = true;
             //启动程序
             p.Start();
+            // The error stream is drained in the background, so the child cannot stall on it.
+            p.BeginErrorReadLine();
 
             //向cmd窗口发送输入信息
             p.StandardInput.WriteLine(commandText);
@@ -102,6 +106,7 @@ namespace Obnoza.FC.Classes
             p.StartInfo.CreateNoWindow = true;
             //启动程序
             p.Start();
+            p.BeginErrorReadLine();
             // Standard input stays open, so the child must exit without waiting for more input, or
             // ReadToEnd never returns.
             if (inputArgs != null)

@@ -32,6 +32,7 @@ namespace Obnoza.FC.Tests
             Assert.False(net.IsValidIP("192.168.0.256"));
             Assert.False(net.IsValidIP("1.2.3.4.5"));
             Assert.False(net.IsValidIP("server01"));
+            Assert.False(net.IsValidIP("192.168.0.1\\SQLEXPRESS"));
         }
 
         [Fact]
@@ -39,8 +40,8 @@ namespace Obnoza.FC.Tests
         {
             NetUtil net = new NetUtil();
             string local = NetUtil.GetLocalIP();
-            Assert.Equal("127.0.0.1", local);
-            Assert.True(NetUtil.IsSiteLocal("localhost"));
+            Assert.Contains(IPAddress.Parse(local), Dns.GetHostAddresses(Dns.GetHostName()));
+            Assert.True(NetUtil.IsSiteLocal(Dns.GetHostName()));
             Assert.False(NetUtil.IsSiteLocal("10.20.30.40"));
 
             Assert.True(net.IsLocalSqlServer(".\\SQLEXPRESS"));
@@ -61,7 +62,7 @@ namespace Obnoza.FC.Tests
         }
 
         [Fact]
-        public void SaveFileHttpWritesThePageToAFile()
+        public void SaveFileHttpWritesTheBytesToAFile()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -71,21 +72,21 @@ namespace Obnoza.FC.Tests
             using (HttpListener listener = new HttpListener())
             using (TempDir dir = new TempDir())
             {
-                string url = "http://127.0.0.1:" + port + "/page.txt";
+                string url = "http://127.0.0.1:" + port + "/page.zip";
                 listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 listener.Start();
                 Thread server = new Thread(() =>
                 {
                     HttpListenerContext ctx = listener.GetContext();
-                    byte[] body = Encoding.ASCII.GetBytes("line one\nline two\n");
+                    byte[] body = { 0x50, 0x4B, 0x03, 0x04, 0x0D, 0x0A, 0xFF, 0xFE, 0x00, 0x0A, 0x80 };
                     ctx.Response.OutputStream.Write(body, 0, body.Length);
                     ctx.Response.Close();
                 });
                 server.Start();
 
-                Assert.Equal(1, NetUtil.SaveFileHttp(url, dir["page.txt"]));
+                Assert.Equal(1, NetUtil.SaveFileHttp(url, dir["page.zip"]));
                 server.Join();
-                Assert.Equal(new[] { "line one", "line two" }, File.ReadAllLines(dir["page.txt"]));
+                Assert.Equal(new byte[] { 0x50, 0x4B, 0x03, 0x04, 0x0D, 0x0A, 0xFF, 0xFE, 0x00, 0x0A, 0x80 }, File.ReadAllBytes(dir["page.zip"]));
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.Win32;
 using Obnoza.FC.Classes;
 using Xunit;
@@ -41,6 +42,14 @@ namespace Obnoza.FC.Tests
                 SysUtil.StartupApp("sh", "-c \"head -n 1 > " + dir["b.txt"] + "\"", "first line");
                 Assert.Equal("first line\n", File.ReadAllText(dir["b.txt"]));
             }
+        }
+
+        [Fact]
+        public void MuchErrorOutputDoesNotStallTheProgram()
+        {
+            Task command = Task.Run(() => SysUtil.ExeCommand("sh -c \"seq 100000 >&2\""));
+            Task app = Task.Run(() => SysUtil.StartupApp("sh", "-c \"seq 100000 >&2\"", null));
+            Assert.True(Task.WaitAll(new[] { command, app }, TimeSpan.FromSeconds(60)));
         }
 
         [Fact]
@@ -113,6 +122,10 @@ namespace Obnoza.FC.Tests
                 Assert.False(File.Exists(Path.Combine(server.Shares, "ShareObnoza")));
                 Exception off = Assert.ThrowsAny<Exception>(() => SqlServerFixture.Run("master..xp_cmdshell 'net use \\\\127.0.0.1\\ShareObnoza /del'"));
                 Assert.Contains("xp_cmdshell", off.Message);
+
+                Assert.ThrowsAny<Exception>(() => new NetUtil().RestoreSqlDbWithSql(SqlServerFixture.Server, "winuser", "winpwd", SqlServerFixture.Login, SqlServerFixture.Password, "ShareRestored", backup.Replace("share.bak", "none.bak")));
+                Assert.False(File.Exists(Path.Combine(server.Shares, "ShareObnoza")));
+                Assert.Contains("xp_cmdshell", Assert.ThrowsAny<Exception>(() => SqlServerFixture.Run("master..xp_cmdshell 'net use \\\\127.0.0.1\\ShareObnoza /del'")).Message);
             }
         }
     }

@@ -76,9 +76,18 @@ namespace Obnoza.FC.Tests
             util.RollBack();
             util.LeaveTransSelf();
 
+            Assert.Equal(1, util.BeginTransaction());
+            util.JohnTransSelf();
+            Assert.Equal(1, util.Insert("INSERT INTO people VALUES(3, 'dropped too')"));
+            util.RollBack();
+            util.LeaveTransSelf();
+
             DataTable rows = util.Query("SELECT name FROM people ORDER BY id");
             Assert.Equal(new[] { "kept" }, Names(rows));
+            util.BeginTransaction();
             util.CloseConnection();
+            util.Commit();
+            Assert.StartsWith("提交sql事务失败，", util.ErrMsg);
 
             SqlDbUtil closed = new SqlDbUtil(ConnString);
             Assert.Equal(-1, closed.BeginTransaction());
