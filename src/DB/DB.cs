@@ -439,7 +439,7 @@ namespace Obnoza.FC.DB
             }
             try
             {
-                sqlstr = String.Format(sqlstr, parms);
+                sqlstr = String.Format(sqlstr, Obnoza.FC.Text.StrUtil.EscapeQuotes(parms));
             }
             catch (Exception ex)
             {
@@ -462,7 +462,8 @@ namespace Obnoza.FC.DB
             string[] indexes = new string[1];
             indexes[0] = index;
             int ret = this.Query(indexes, ref dataSet, parms);
-            getErr();
+            if (ret != -1)
+                getErr();
             return ret;
         }
         /// <summary>

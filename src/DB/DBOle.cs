@@ -529,6 +529,7 @@ namespace Obnoza.FC.DB
 			}
 			catch (OleDbException oleEx)
 			{
+				if (this.tmpReader1 != null) this.tmpReader1.Close();
 				Err = "执行产生错误!"+oleEx.Message;
 				ErrCode = strSql;
 				DBErrCode =oleEx.ErrorCode;
@@ -537,6 +538,7 @@ namespace Obnoza.FC.DB
 			}
 			catch (Exception  ex)
 			{
+				if (this.tmpReader1 != null) this.tmpReader1.Close();
 				Err = "执行语句产生错误!"+ex.Message;
 				ErrCode = strSql;
 				(this).WriteErr();
@@ -667,6 +669,7 @@ namespace Obnoza.FC.DB
 			}
 			catch (OleDbException oleEx)
 			{
+				if (this.tmpReader1 != null) this.tmpReader1.Close();
 				Err = "执行产生错误!"+oleEx.Message;
 				ErrCode = strSql;
 				DBErrCode =oleEx.ErrorCode;
@@ -676,6 +679,7 @@ namespace Obnoza.FC.DB
 			}
 			catch (Exception  ex)
 			{
+				if (this.tmpReader1 != null) this.tmpReader1.Close();
 				Err = "执行语句产生错误!"+ex.Message;
 				ErrCode = strSql;
 				(this).WriteErr();
@@ -754,7 +758,7 @@ namespace Obnoza.FC.DB
 				//执行语句
 				try
 				{
-					strSql = String.Format(strSql,parms);
+					strSql = String.Format(strSql,StrUtil.EscapeQuotes(parms));
 				}
 				catch(Exception e)
 				{
@@ -1089,7 +1093,8 @@ namespace Obnoza.FC.DB
 						strReturn = strReturn + "," + this.command.Parameters[k].Value;
 					}
 				}
-				strReturn = strReturn.Substring(1);
+				if (strReturn != null && strReturn.StartsWith(","))
+					strReturn = strReturn.Substring(1);
 			}
 			catch (Exception  ex)
 			{

@@ -3,6 +3,7 @@ using System.Data;
 using System.Xml;
 using System.Data.OracleClient;
 using System.IO;
+using System.Text.RegularExpressions;
 using Obnoza.FC.Text;
 using Obnoza.FC.Entities;
 
@@ -221,6 +222,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(Exception ex)
 			{
+				tmpReader1.Close();
 				return setErr(ex, strSql);
 			}
 			return 0;
@@ -258,6 +260,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(Exception ex)
 			{
+				tmpReader1.Close();
 				return setErr(ex, strSql);
 			}
 			return 0;
@@ -317,7 +320,7 @@ namespace Obnoza.FC.DB
 				WriteErr();
 				return -1;
 			}
-			OracleParameter myParameter=command.Parameters.Add(strSql.Substring(n+1,1),type);
+			OracleParameter myParameter=command.Parameters.Add(Regex.Match(strSql.Substring(n+1),@"^\w+").Value,type);
 			myParameter.Direction=ParameterDirection.Input;
 			myParameter.Value=data;
 			try
@@ -392,7 +395,8 @@ namespace Obnoza.FC.DB
 						strReturn = strReturn + "," + param.Value;
 					}
 				}
-				strReturn = strReturn.Substring(1);
+				if (strReturn != null && strReturn.StartsWith(","))
+					strReturn = strReturn.Substring(1);
 			}
 			catch(Exception ex)
 			{

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Data.SqlClient;
 using System.IO;
 using System.Xml.Xsl;
+using System.Text.RegularExpressions;
 using Obnoza.FC.Text;
 using Obnoza.FC.Entities;
 using Obnoza.FC.Security;
@@ -421,6 +422,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(SqlException ex)
 			{
+				if (tmpReader1 != null) tmpReader1.Close();
 				Err="执行产生错误!"+ex.Message;
 				ErrCode=strSql;
 				DBErrCode=ex.ErrorCode;
@@ -429,6 +431,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(Exception ex)
 			{
+				if (tmpReader1 != null) tmpReader1.Close();
 				Err="执行语句产生错误!"+ex.Message;
 				ErrCode=strSql;
 				WriteErr();
@@ -511,6 +514,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(SqlException ex)
 			{
+				if (tmpReader1 != null) tmpReader1.Close();
 				Err="执行产生错误!"+ex.Message;
 				ErrCode=strSql;
 				DBErrCode=ex.ErrorCode;
@@ -519,6 +523,7 @@ namespace Obnoza.FC.DB
 			}
 			catch(Exception ex)
 			{
+				if (tmpReader1 != null) tmpReader1.Close();
 				Err="执行语句产生错误!"+ex.Message;
 				ErrCode=strSql;
 				WriteErr();	
@@ -580,7 +585,7 @@ namespace Obnoza.FC.DB
                 }
                 try
                 {
-                    strSQL = string.Format(strSQL, parms);
+                    strSQL = string.Format(strSQL, StrUtil.EscapeQuotes(parms));
 
                 }
                 catch (Exception ex)
@@ -717,7 +722,7 @@ namespace Obnoza.FC.DB
 			}
 			else
 			{
-				param=strSql.Substring(n+1,1);
+				param=Regex.Match(strSql.Substring(n+1),@"^\w+").Value;
 
 				SqlParameter myParameter;
 				myParameter=command.Parameters.Add(param,SqlDbType.Image);
@@ -803,7 +808,7 @@ namespace Obnoza.FC.DB
 			}
 			else
 			{
-				param=strSql.Substring(n+1,1);
+				param=Regex.Match(strSql.Substring(n+1),@"^\w+").Value;
 
 				SqlParameter myParameter;
 				myParameter=command.Parameters.Add(param,SqlDbType.NText);

@@ -51,8 +51,9 @@ namespace Obnoza.FC.DB
             {
                 Trans.Commit();
             }
-            catch
+            catch(Exception ex)
             {
+                Err = ex.Message;
             }
         }
     }

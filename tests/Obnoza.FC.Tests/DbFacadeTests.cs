@@ -63,6 +63,8 @@ namespace Obnoza.FC.Tests
             Assert.True(db.Reader.Read());
             Assert.Equal("zhao", db.Reader[0]);
             db.Reader.Close();
+            Assert.Equal(1, db.NoQuery("UPDATE emp SET name = '{1}' WHERE id = {0}", "2", "o'neil"));
+            Assert.Equal("o'neil", db.QueryReturnOne("SELECT name FROM emp WHERE id = 2"));
             Assert.Equal(-1, db.NoQuery("UPDATE emp SET name = '{1}' WHERE id = {0}", "2"));
             Assert.StartsWith("参数不对", db.Err);
             Assert.Equal(-1, db.Query("SELECT * FROM emp WHERE id = {1}", "2"));
@@ -79,6 +81,8 @@ namespace Obnoza.FC.Tests
             string xml = null;
             Assert.Equal(0, db.Query("SELECT id, name FROM emp WHERE id = 1", ref xml));
             Assert.Equal("<DataSet><Table><id>1</id><name>张三</name></Table></DataSet>", xml);
+            Assert.Equal(-1, db.Query("SELECT count(*) FROM emp", ref xml));
+            Assert.Equal("张三", db.QueryReturnOne("SELECT name FROM emp WHERE id = 1"));
 
             Assert.Equal(0, db.Query("SELECT id FROM emp WHERE id = 2", ref xml, "emp.xsl"));
             Assert.Contains("<?xml-stylesheet type='text/xsl' href='emp.xsl'?>", xml);
@@ -96,6 +100,7 @@ namespace Obnoza.FC.Tests
             string file = dir.File("sql.xml",
                 "<SQL><Sql index=\"emp.rename\">UPDATE emp SET name = '{1}' WHERE id = {0}</Sql>"
                 + "<Sql index=\"emp.get\">SELECT name FROM emp WHERE id = {0}</Sql>"
+                + "<Sql index=\"emp.named\">SELECT id FROM emp WHERE name = '{0}'</Sql>"
                 + "<Sql index=\"emp.count\">SELECT count(*) AS n FROM emp;</Sql></SQL>");
             Conn.Sql = new SQL(file);
             DBMgr indexed = new DBMgr();
@@ -110,6 +115,10 @@ namespace Obnoza.FC.Tests
             Assert.Equal(0, indexed.Query(new[] { "emp.count", "emp.get" }, ref ds, "2"));
             Assert.Equal(2L, Convert.ToInt64(ds.Tables[0].Rows[0]["n"]));
             Assert.Equal("li", ds.Tables[1].Rows[0]["name"]);
+            Assert.Equal(1, indexed.NoQueryByIndex("emp.rename", "2", "o'neil"));
+            ds = new DataSet();
+            Assert.Equal(0, indexed.Query("emp.named", ref ds, "o'neil"));
+            Assert.Equal(2, Convert.ToInt32(ds.Tables[0].Rows[0]["id"]));
 
             Assert.Equal(-1, indexed.NoQueryByIndex("emp.none"));
             Assert.Contains("emp.none", indexed.Err);
@@ -134,12 +143,12 @@ namespace Obnoza.FC.Tests
         {
             byte[] photo = new byte[10000];
             new Random(1).NextBytes(photo);
-            Assert.Equal(0, db.UpdateLargeField("UPDATE emp SET photo = @1 WHERE id = 1", photo));
+            Assert.Equal(0, db.UpdateLargeField("UPDATE emp SET photo = @photo WHERE id = 1", photo));
             Assert.Equal(photo, db.GetLargeField("SELECT photo FROM emp WHERE id = 1"));
             Assert.Null(db.GetLargeField("SELECT photo FROM emp WHERE id = 99"));
 
             string resume = new string('简', 6000);
-            Assert.Equal(0, db.UpdateLargeText("UPDATE emp SET resume = @1 WHERE id = 2", resume));
+            Assert.Equal(0, db.UpdateLargeText("UPDATE emp SET resume = @resume WHERE id = 2", resume));
             Assert.Equal(resume, db.QueryReturnOne("SELECT resume FROM emp WHERE id = 2"));
 
             Assert.Equal(-1, db.UpdateLargeField("UPDATE emp SET photo = :1 WHERE id = 1", photo));
@@ -182,6 +191,12 @@ namespace Obnoza.FC.Tests
             DBTrans.RollBack();
             Assert.Equal("kept", db.QueryReturnOne("SELECT name FROM emp WHERE id = 10"));
             Assert.Equal("gone", db.QueryReturnOne("SELECT name FROM emp WHERE id = 11", "gone"));
+
+            DBTrans.Err = "";
+            DBTrans.BeginTransaction();
+            Conn.CloseConnection();
+            DBTrans.Commit();
+            Assert.NotEqual("", DBTrans.Err);
             DBTrans.Trans = null;
         }
     }

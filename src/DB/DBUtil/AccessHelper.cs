@@ -329,10 +329,11 @@ namespace Obnoza.FC.DB.DBUtil
                         oleParameter = Comm.CreateParameter();
                         oleParameter.ParameterName = param1.Name;
                         oleParameter.Value = param1.Value;
+                        oleParameter.Direction = param1.Direction;
+                        oleParameter.Size = param1.Size;
                         // Only values whose text is 4000 characters or longer get their type
                         // forced to VarWChar. Shorter values keep the type OLE DB infers from the
-                        // value. This overload never copies ParamInfo.Direction, so every
-                        // parameter keeps the default Input direction.
+                        // value.
                         if (oleParameter is OleDbParameter && oleParameter.Value != null && oleParameter.Value.ToString().Length >= 4000)
                         {
                             oledbPara = oleParameter as OleDbParameter;
@@ -436,6 +437,7 @@ namespace Obnoza.FC.DB.DBUtil
                         // Direction is copied here, so output and return-value parameters can be
                         // used with this overload.
                         oleParameter.Direction = param1.Direction;
+                        oleParameter.Size = param1.Size;
                         Comm.Parameters.Add(oleParameter);
                     }
                 }
@@ -594,6 +596,7 @@ namespace Obnoza.FC.DB.DBUtil
                             // Parameters are added inside the inner try, so a bad item is rolled
                             // back and logged like any other failure.
                             oleParameter.Direction = param1.Direction;
+                            oleParameter.Size = param1.Size;
                             Comm.Parameters.Add(oleParameter);
                         }
                     }
@@ -691,7 +694,7 @@ namespace Obnoza.FC.DB.DBUtil
                 }
                 try
                 {
-                    reader = Comm.ExecuteReader();
+                    reader = Comm.ExecuteReader(CommandBehavior.CloseConnection);
                     oleTran.Commit();
                 }
                 catch (Exception ex1)
@@ -710,10 +713,11 @@ namespace Obnoza.FC.DB.DBUtil
                     using (SWApp) { SWApp.WriteLine("[" + DateTime.Now.ToString() + "]==>  End of Getting DataReader."); SWApp.Close(); }
                 }
             }
-            finally
+            catch
             {
-                // The connection is closed here before the reader reaches the caller.
+                // On success the connection stays open for the reader and closes with it.
                 this.Conn.Close();
+                throw;
             }
             return reader;
         }
@@ -746,10 +750,11 @@ namespace Obnoza.FC.DB.DBUtil
                             oleParameter.ParameterName = param1.Name;
                             oleParameter.Value = param1.Value;
                             oleParameter.Direction = param1.Direction;
+                            oleParameter.Size = param1.Size;
                             Comm.Parameters.Add(oleParameter);
                         }
                     }
-                    reader = Comm.ExecuteReader();
+                    reader = Comm.ExecuteReader(CommandBehavior.CloseConnection);
                     oleTran.Commit();
                 }
                 catch (Exception ex1)
@@ -768,9 +773,10 @@ namespace Obnoza.FC.DB.DBUtil
                     using (SWApp) { SWApp.WriteLine("[" + DateTime.Now.ToString() + "]==>  End of Getting DataReader."); SWApp.Close(); }
                 }
             }
-            finally
+            catch
             {
                 this.Conn.Close();
+                throw;
             }
             return reader;
         }
