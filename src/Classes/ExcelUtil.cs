@@ -10,10 +10,10 @@ namespace Obnoza.FC.Classes
     public class ExcelUtil
     {
         /// <summary>
-        /// {0} is the Excel version, {1} is HDR (YES or NO), {2} is the file path. IMEX=1 makes the
+        /// {0} is the Excel version and format, {1} is HDR (YES or NO), {2} is the file path. IMEX=1 makes the
         /// provider read mixed-type columns as text.
         /// </summary>
-        private string connStr2Template = "Provider=Microsoft.ACE.OLEDB.12.0;Extended Properties=\"Excel {0} Xml;HDR={1};IMEX=1\";data source = {2}";
+        private string connStr2Template = "Provider=Microsoft.ACE.OLEDB.12.0;Extended Properties=\"Excel {0};HDR={1};IMEX=1\";data source = {2}";
 
 
         private string connStr = string.Empty;
@@ -40,10 +40,10 @@ namespace Obnoza.FC.Classes
             switch (excelVersion)
             {
                 case EnumExcelVersion.Excel97_2003:
-                    connStr = string.Format(connStr2Template, "12.0", firstLineFieldName, excelPath);
+                    connStr = string.Format(connStr2Template, "8.0", firstLineFieldName, excelPath);
                     break;
                 case EnumExcelVersion.Excel2007:
-                    connStr = string.Format(connStr2Template, "12.0", firstLineFieldName, excelPath);
+                    connStr = string.Format(connStr2Template, "12.0 Xml", firstLineFieldName, excelPath);
                     break;
                 // Any other version leaves connStr empty, so opening the connection fails and the
                 // methods return -1 or null.
@@ -201,6 +201,7 @@ namespace Obnoza.FC.Classes
                 // reports them, with worksheets ending in "$".
                 if (dt == null || dt.Rows.Count < 1)
                 {
+                    this.CloseConnection();
                     return null;
                 }
                 foreach (DataRow row in dt.Rows)
@@ -211,6 +212,7 @@ namespace Obnoza.FC.Classes
             }
             catch (Exception ex)
             {
+                this.CloseConnection();
                 this.errMsg = "获取工作表名失败，" + ex.Message + ex.StackTrace;
                 this.WriteErr();
                 return null;
@@ -248,6 +250,7 @@ namespace Obnoza.FC.Classes
                 // A sheet with columns but no data rows returns null.
                 if (dt == null || dt.Rows.Count < 1)
                 {
+                    this.CloseConnection();
                     return null;
                 }
                 foreach (DataColumn dc in dt.Columns)
@@ -258,6 +261,7 @@ namespace Obnoza.FC.Classes
             }
             catch (Exception ex)
             {
+                this.CloseConnection();
                 this.errMsg = "获取excel中的sheet的列名信息出现错误，" + ex.Message + Environment.NewLine + ex.StackTrace;
                 this.WriteErr();
                 return null;
@@ -295,6 +299,7 @@ namespace Obnoza.FC.Classes
             }
             catch (Exception ex)
             {
+                this.CloseConnection();
                 this.errMsg = "获取excel中的sheet的列名信息出现错误，" + ex.Message + Environment.NewLine + ex.StackTrace;
                 this.WriteErr();
                 return null;

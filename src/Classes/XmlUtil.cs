@@ -146,7 +146,8 @@ namespace Obnoza.FC.Classes
             System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
             foreach (XmlNode tempNode in list)
             {
-                values.Add(tempNode.Attributes[attrName].Value);
+                if (tempNode.Attributes[attrName] != null)
+                    values.Add(tempNode.Attributes[attrName].Value);
             }
 
             return values;

@@ -208,25 +208,26 @@ namespace Obnoza.FC.Tests
         public void ASingleFileIsPackedAndUnpackedByteForByte()
         {
             byte[] bytes = { 0, 1, 2, 254, 255, 13, 10 };
-            File.WriteAllBytes(dir["one.bin"], bytes);
-            util.CompressFileRar(Rar, null, RarMode.Normal, dir["one.bin"], null, dir["out"], "one.rar", false);
-            util.DecompressFileRar(Rar, dir["out/one.rar"], dir["back"], "one.rar");
-            Assert.Equal(bytes, File.ReadAllBytes(dir["back/one.bin"]));
+            File.WriteAllBytes(dir["one file.bin"], bytes);
+            util.CompressFileRar(Rar, null, RarMode.Normal, dir["one file.bin"], null, dir["out"], "one.rar", false);
+            util.DecompressFileRar(Rar, dir["out/one.rar"], dir["my back"], "one.rar");
+            Assert.Equal(bytes, File.ReadAllBytes(dir["my back/one file.bin"]));
         }
 
         [Fact]
         public void DecompressForLongPathUnpacksACopyAndRemovesIt()
         {
             util.CompressFileRar(Rar, null, RarMode.Store, dir["src"], null, dir["out"], "long.rar", false);
-            // Mono drops the backslash the method joins with from process arguments; a trailing '/' keeps the path whole.
-            Assert.Equal(dir["back"] + "/", util.DecompressFileRarForLongPath(Rar, dir["out"] + "\\long.rar", dir["back"] + "/", "long.rar"));
+            Assert.Equal(dir["back"], util.DecompressFileRarForLongPath(Rar, dir["out"] + "\\long.rar", dir["back"], "long.rar"));
             Assert.Equal("beta", File.ReadAllText(dir["back/src/sub/b.txt"]));
             Assert.False(File.Exists(dir["back/long.rar"]));
         }
 
         [Fact]
-        public void MissingRarProgramIsReported()
+        public void MissingOrFailingRarIsReported()
         {
+            dir.File("out/text.rar", "not an archive");
+            Assert.Throws<Exception>(() => util.CompressFileRar(Rar, null, RarMode.Normal, dir["src"], null, dir["out"], "text.rar", false));
             Registry.ClassesRoot.DeleteSubKeyTree("Applications\\WinRAR.exe");
             Assert.Throws<FileNotFoundException>(() => util.CompressFileRar(dir["src"], dir["out"], "x.rar"));
             Assert.Throws<FileNotFoundException>(() => util.DecompressFileRar(dir["out/x.rar"], dir["back"], "x.rar"));

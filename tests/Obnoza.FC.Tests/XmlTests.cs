@@ -25,6 +25,7 @@ namespace Obnoza.FC.Tests
                 Assert.Equal(string.Empty, xml.Get("/config/none"));
                 Assert.Equal(string.Empty, xml.Get("/config/app", "none"));
                 Assert.Equal(new List<string> { "one", "two" }, xml.GetValues("/config/app", "name"));
+                Assert.Equal(new List<string> { "one", "two" }, xml.GetValues("/config/*", "name"));
                 Assert.Equal(2, xml.GetSubNodes("/config/app").Count);
                 Assert.True(xml.IsExists("/config/db/server"));
                 Assert.False(xml.IsExists("/config/db/port"));
