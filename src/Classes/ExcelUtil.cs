@@ -10,8 +10,8 @@ namespace Obnoza.FC.Classes
     public class ExcelUtil
     {
         /// <summary>
-        /// {0} is the Excel version and format, {1} is HDR (YES or NO), {2} is the file path. IMEX=1 makes the
-        /// provider read mixed-type columns as text.
+        /// {0} is the Excel version and format, {1} is HDR (YES or NO), {2} is the file path. IMEX=1
+        /// makes the provider read mixed-type columns as text.
         /// </summary>
         private string connStr2Template = "Provider=Microsoft.ACE.OLEDB.12.0;Extended Properties=\"Excel {0};HDR={1};IMEX=1\";data source = {2}";
 

@@ -543,6 +543,8 @@ namespace Obnoza.FC.Classes
         {
             //清空错误信息记录
             ClearErrInfo();
+            if (this.trans == null)
+                return;
             try
             {
                 this.trans.Commit();

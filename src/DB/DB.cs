@@ -7,6 +7,7 @@ using System.Data.OracleClient;
 using System.Data.OleDb;
 using System.Xml.Xsl;
 using Obnoza.FC.Entities;
+using Obnoza.FC.Text;
 
 
 namespace Obnoza.FC.DB
@@ -439,7 +440,7 @@ namespace Obnoza.FC.DB
             }
             try
             {
-                sqlstr = String.Format(sqlstr, Obnoza.FC.Text.StrUtil.EscapeQuotes(parms));
+                sqlstr = String.Format(sqlstr, StrUtil.EscapeQuotes(parms));
             }
             catch (Exception ex)
             {
