@@ -186,49 +186,49 @@ namespace Obnoza.FC.DB
         {
             try
             {
-                TimeSpan sr = new TimeSpan(sysDate.Ticks - birthday.Ticks);
-                int Years = 0;
+                TimeSpan ts = new TimeSpan(sysDate.Ticks - birthday.Ticks);
+                int age = 0;
 
-                if (sr.Days > 365)
+                if (ts.Days > 365)
                 {
                     if (birthday.Month > sysDate.Month)
                     {
-                        Years = sysDate.Year - birthday.Year - 1;
-                        return Years.ToString() + "岁";
+                        age = sysDate.Year - birthday.Year - 1;
+                        return age.ToString() + "岁";
                     }
                     else if (birthday.Month < sysDate.Month)
                     {
-                        Years = sysDate.Year - birthday.Year;
-                        return Years.ToString() + "岁";
+                        age = sysDate.Year - birthday.Year;
+                        return age.ToString() + "岁";
                     }
                     else
                     {
                         if (birthday.Day > sysDate.Day)
                         {
-                            Years = sysDate.Year - birthday.Year - 1;
-                            return Years.ToString() + "岁";
+                            age = sysDate.Year - birthday.Year - 1;
+                            return age.ToString() + "岁";
                         }
                         else
                         {
-                            Years = sysDate.Year - birthday.Year;
-                            return Years.ToString() + "岁";
+                            age = sysDate.Year - birthday.Year;
+                            return age.ToString() + "岁";
                         }
                     }
                 }
-                else if (sr.TotalDays >= 365)
+                else if (ts.TotalDays >= 365)
                 {
-                    Years = (int)(sr.TotalDays / 365);
-                    return Years.ToString() + "岁";
+                    age = (int)(ts.TotalDays / 365);
+                    return age.ToString() + "岁";
                 }
-                else if (sr.TotalDays >= 30)
+                else if (ts.TotalDays >= 30)
                 {
-                    Years = (int)(sr.TotalDays / 30);
-                    return Years.ToString() + "月";
+                    age = (int)(ts.TotalDays / 30);
+                    return age.ToString() + "月";
                 }
                 else
                 {
-                    Years = (int)(sr.TotalDays) + 1;
-                    return Years.ToString() + "天";
+                    age = (int)(ts.TotalDays) + 1;
+                    return age.ToString() + "天";
                 }
             }
             catch

@@ -239,9 +239,9 @@ namespace Obnoza.FC.DB
 		{
 			try 
 			{
-				TimeSpan aaaa =new TimeSpan( sysDate.Ticks - birthday.Ticks);
+				TimeSpan ts =new TimeSpan( sysDate.Ticks - birthday.Ticks);
 				int age = 0;
-				if(aaaa.Days>365)
+				if(ts.Days>365)
 				{
 					if(birthday.Month>sysDate.Month)
 					{
@@ -266,19 +266,19 @@ namespace Obnoza.FC.DB
 				}
 				else
 				{
-					if (aaaa.TotalDays >= 365)
+					if (ts.TotalDays >= 365)
 					{
-						age = (int)(aaaa.TotalDays/365);
+						age = (int)(ts.TotalDays/365);
 						return age.ToString()+"岁";
 					}
-					else if( aaaa.TotalDays >= 30)
+					else if( ts.TotalDays >= 30)
 					{
-						age = (int)(aaaa.TotalDays/30);
+						age = (int)(ts.TotalDays/30);
 						return age.ToString()+"月";
 					}
 					else
 					{
-						age = ((int)aaaa.TotalDays) +1;
+						age = ((int)ts.TotalDays) +1;
 						return age.ToString()+"天";
 					}
 				}
@@ -1007,7 +1007,7 @@ namespace Obnoza.FC.DB
 
 			OleDbParameter oleParam = this.command.Parameters.Add(strPara,OleDbType.LongVarChar);
 			oleParam.Direction = ParameterDirection.Input ;
-			oleParam.Value = (string)strData;
+			oleParam.Value = strData;
 
 			try 
 			{

@@ -32,7 +32,7 @@ namespace Obnoza.FC.Security
 
                 byte b = mBox[(mBox[i] + mBox[j]) % mBox.Length];
 
-                output[offset] = (byte)((int)a ^ (int)b);
+                output[offset] = (byte)(a ^ b);
 
             }
 

@@ -11,7 +11,7 @@ namespace Obnoza.FC.Security
                 char[] Temp = Input.ToCharArray();
                 for (int i = 0; i < Temp.Length; i++)
                 {
-                    iTmp = (int)Temp[i];
+                    iTmp = Temp[i];
                     iTmp += 1;
                     Temp[i] = (char)(iTmp);
                     result += Temp[i];
@@ -33,7 +33,7 @@ namespace Obnoza.FC.Security
                 char[] Temp = Input.ToCharArray();
                 for (int i = 0; i < Temp.Length; i++)
                 {
-                    iTmp = (int)Temp[i];
+                    iTmp = Temp[i];
                     iTmp -= 1;
                     Temp[i] = (char)(iTmp);
                     result += Temp[i];
